@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class CloseTutorial : MonoBehaviour
+{
+    /// <summary>
+    /// The canvas is hidden on the first Select1 or click; the flag stays true, so later presses
+    /// only hide it again.
+    /// </summary>
+    private bool tutorial = true;
+    [SerializeField]
+    private Canvas tutorialCanvas;
+
+    private void Update()
+    {
+        if (Input.GetButtonUp("Select1") || Input.GetMouseButtonUp(0))
+        {
+            if (tutorial)
+            {
+                tutorialCanvas.enabled = false;
+                tutorial = true;
+                
+            }
+    
+        }
+    }
+}
