@@ -50,9 +50,9 @@ public class ButtonBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs in FixedUpdate, so a button release between physics steps can be missed.
+    /// Reads the selection buttons and sticks once a frame, so each release counts once.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         
         // Selection input is read only on the player-selection screen, when both the menu and mode
@@ -146,8 +146,7 @@ public class ButtonBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads each material's colour but changes nothing, so the joined figure keeps its current
-    /// look.
+    /// Fades a joined figure to half alpha until its player confirms.
     /// </summary>
     private void SetFigureGrayscale(int i)
     {
@@ -160,7 +159,8 @@ public class ButtonBehaviour : MonoBehaviour
             foreach (var material in materials)
             {
                 var color = material.color;
-
+                color.a = 0.5f;
+                material.color = color;
             }
         }
     }

@@ -4,8 +4,7 @@ using UnityEngine.SceneManagement;
 public class CloseTutorial : MonoBehaviour
 {
     /// <summary>
-    /// The canvas is hidden on the first Select1 or click; the flag stays true, so later presses
-    /// only hide it again.
+    /// The canvas is hidden on the first Select1 or click; later presses do nothing.
     /// </summary>
     private bool tutorial = true;
     [SerializeField]
@@ -18,7 +17,7 @@ public class CloseTutorial : MonoBehaviour
             if (tutorial)
             {
                 tutorialCanvas.enabled = false;
-                tutorial = true;
+                tutorial = false;
                 
             }
     

@@ -41,6 +41,8 @@ public class GameManager : MonoBehaviour
 
     private float positiveCountAmount;
     private float negativeCountAmount;
+    private float versusPositiveCountAmount;
+    private float versusNegativeCountAmount;
 
     private HashSet<Glass> glasses;
 
@@ -49,7 +51,7 @@ public class GameManager : MonoBehaviour
     {
         moneyInfo.text = money + "";
 
-        // Player 1 is already in the scene; player i spawns at spawnPositions[i-2], so two spawn
+        // Player 1 is already in the scene; player i spawns at spawnPositions[i-2], so three spawn
         // points are needed for four players.
         for (int i = 2; i <= StaticClass.playersSelected; i++)
         {
@@ -122,8 +124,7 @@ public class GameManager : MonoBehaviour
         else 
             time.text = minutes + ":" + seconds;
         
-        // GetKey fires every frame while held, so ShowMenu runs repeatedly.
-        if (Input.GetKey("escape"))
+        if (Input.GetKeyDown("escape"))
         {
             ShowMenu(0);
         }
@@ -140,18 +141,16 @@ public class GameManager : MonoBehaviour
 
     public void AddMoney(int amount, bool versus = false)
     {
-        // Both teams share these running totals, so close changes for different teams add into one
-        // shown figure.
-        positiveCountAmount += amount;
-        
         if (versus)
         {
-            versusMoneyInfo.text = "+" + positiveCountAmount;
+            versusPositiveCountAmount += amount;
+            versusMoneyInfo.text = "+" + versusPositiveCountAmount;
             versusMoneyImage.sprite = moneyAdd;
             versusMoney += amount;
         }
         else
         {
+            positiveCountAmount += amount;
             moneyInfo.text = "+" + positiveCountAmount;
             moneyImage.sprite = moneyAdd;
             money += amount;
@@ -164,16 +163,16 @@ public class GameManager : MonoBehaviour
 
     public void SubMoney(int amount, bool versus = false)
     {
-        negativeCountAmount += amount;
-        
         if (versus)
         {
-            versusMoneyInfo.text = "-" + negativeCountAmount;
+            versusNegativeCountAmount += amount;
+            versusMoneyInfo.text = "-" + versusNegativeCountAmount;
             versusMoneyImage.sprite = moneySub;
             versusMoney -= amount;
         }
         else
         {
+            negativeCountAmount += amount;
             moneyInfo.text = "-" + negativeCountAmount;
             moneyImage.sprite = moneySub;
             money -= amount;
@@ -205,9 +204,14 @@ public class GameManager : MonoBehaviour
             image = versusMoneyImage;
             text = versusMoneyInfo;
             amount = versusMoney;
+            versusPositiveCountAmount = 0;
+            versusNegativeCountAmount = 0;
         }
-        positiveCountAmount = 0;
-        negativeCountAmount = 0;
+        else
+        {
+            positiveCountAmount = 0;
+            negativeCountAmount = 0;
+        }
         image.sprite = moneyNormal;
         text.text = amount + "";
     }
