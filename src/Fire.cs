@@ -7,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class Fire : MonoBehaviour
 {
+    void Start()
+    {
+        StartCoroutine("WaitForMiddle");
+    }
+
     IEnumerator WaitForMin()
     {
         yield return new WaitForSeconds(0.5f);
