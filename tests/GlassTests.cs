@@ -154,7 +154,7 @@ public class GlassTests : SceneTest
     public void FlameChangesSizeEveryHalfSecond()
     {
         Open("Labor");
-        var flame = GameObject.Find("Fire").transform;
+        var flame = Shown("Fire").transform;
         Frames(0.52f);
         Assert.Equal(new Vector3(0.5f, 0.5f, 1), flame.localScale);
         Frames(0.55f);

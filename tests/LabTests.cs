@@ -21,7 +21,7 @@ public class LabTests : SceneTest
             Assert.Equal(new[] { "outer button " + number, "inner button " + number }, renderers[1].materials.Select(m => m.name));
         }
         Open("Menu");
-        Assert.Equal("cloth 3", GameObject.Find("Figure 3").GetComponentsInChildren<Renderer>()[0].material.name);
+        Assert.Equal("cloth 3", Shown("Figure 3").GetComponentsInChildren<Renderer>()[0].material.name);
     }
 
     [Fact]
@@ -48,7 +48,7 @@ public class LabTests : SceneTest
     public void BuyingNeedsTheTruckAndFillsTheFreeSlotsForTenEach()
     {
         Open("Labor");
-        var truck = GameObject.Find("Truck").transform;
+        var truck = Shown("Truck").transform;
         truck.position = new Vector3(0, 0.5f, 20);
         CarryTo(0);
         Press("Buy1");
@@ -126,12 +126,12 @@ public class LabTests : SceneTest
         Open("Labor");
         Press("escape");
         Assert.Equal(0f, Time.timeScale);
-        Assert.Null(GameObject.Find("Info"));
+        Assert.Null(Shown("Info"));
         Assert.Same(Find<Button>("Resume"), Button.selected);
         Click("Resume");
         Assert.Equal(1f, Time.timeScale);
-        Assert.Null(GameObject.Find("Pause Menu"));
-        Assert.NotNull(GameObject.Find("Info"));
+        Assert.Null(Shown("Pause Menu"));
+        Assert.NotNull(Shown("Info"));
     }
 
     [Fact]

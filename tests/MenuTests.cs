@@ -10,8 +10,8 @@ public class MenuTests : SceneTest
     {
         Open("Menu");
         Click("Coop");
-        Assert.Null(GameObject.Find("Menu Canvas"));
-        Assert.NotNull(GameObject.Find("Coop Canvas"));
+        Assert.Null(Shown("Menu Canvas"));
+        Assert.NotNull(Shown("Coop Canvas"));
         Assert.Same(Find<Button>("Normal"), Button.selected);
     }
 
@@ -27,8 +27,8 @@ public class MenuTests : SceneTest
         Click(mode);
         Assert.Equal(hardCore, StaticClass.hardCoreMode);
         Assert.Equal(versus, StaticClass.versusMode);
-        Assert.NotNull(GameObject.Find("Player Selection"));
-        Assert.Null(GameObject.Find("Figure 1"));
+        Assert.NotNull(Shown("Player Selection"));
+        Assert.Null(Shown("Figure 1"));
     }
 
     [Fact]
@@ -58,14 +58,14 @@ public class MenuTests : SceneTest
         Click("Coop");
         Click("Normal");
         Press("Select1");
-        Assert.NotNull(GameObject.Find("Figure 1"));
-        Assert.Null(GameObject.Find("Panel 1"));
-        Assert.Null(GameObject.Find("Start"));
+        Assert.NotNull(Shown("Figure 1"));
+        Assert.Null(Shown("Panel 1"));
+        Assert.Null(Shown("Start"));
         Assert.Equal(0.5f, Find<Renderer>("Cloth").materials[0].color.a);
 
         Hold("Horizontal1", 1, 0.2f);
         Assert.Equal(1, StaticClass.charactersSelected[0]);
-        Assert.NotNull(GameObject.Find("Alchemist"));
+        Assert.NotNull(Shown("Alchemist"));
 
         Press("Select1");
         Assert.Equal(1f, Find<Renderer>("Alchemist").material.color.a);
@@ -74,7 +74,7 @@ public class MenuTests : SceneTest
         Assert.Equal(1, StaticClass.playersSelected);
 
         Press("Select2");
-        Assert.Null(GameObject.Find("Start"));
+        Assert.Null(Shown("Start"));
         Press("Select2");
         Assert.Equal(2, StaticClass.playersSelected);
 
@@ -91,9 +91,9 @@ public class MenuTests : SceneTest
         Click("Versus");
         Press("mouse0");
         Press("mouse0");
-        Assert.Null(GameObject.Find("Start"));
+        Assert.Null(Shown("Start"));
         Press("Select3");
         Press("Select3");
-        Assert.NotNull(GameObject.Find("Start"));
+        Assert.NotNull(Shown("Start"));
     }
 }

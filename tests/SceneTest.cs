@@ -50,7 +50,13 @@ public abstract class SceneTest
         Frames(0.02f);
     }
 
-    protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    /// <summary>
+    /// The active object of that name, or null.
+    /// </summary>
+    protected static GameObject Shown(string name) =>
+        Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.gameObject.name == name)?.gameObject;
+
+    protected static T Find<T>(string name) => Shown(name).GetComponent<T>();
 
     protected static Player PlayerNumber(int number) => Object.FindObjectsOfType<Player>().Single(p => p.playerNumber == number);
 

@@ -108,8 +108,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => active
             ? components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray()
             : new T[0];
-
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.live && g.name == name);
     }
 
     public class Component : Object
