@@ -100,7 +100,8 @@ void Look()
         Console.WriteLine($"  Glass of {Potion(glass)} at {glass.transform.position}, " + (holder ? "held by player " + holder.playerNumber : parent ? "in " + parent.gameObject.name : "loose"));
     }
     var stations = Object.FindObjectsOfType<Collider>().Where(c => !c.CompareTag("Player") && !c.CompareTag("Glass"));
-    Console.WriteLine("  Stations: " + string.Join(", ", stations.Select(c => c.gameObject.name + " " + c.transform.position)));
+    if (stations.Any())
+        Console.WriteLine("  Stations: " + string.Join(", ", stations.Select(c => c.gameObject.name + " " + c.transform.position)));
     foreach (var canvas in Object.FindObjectsOfType<Canvas>().Where(c => c.enabled))
         Console.WriteLine("  Canvas " + canvas.gameObject.name + ": " + string.Join(", ", canvas.GetComponentsInChildren<Button>().Select(b => b.gameObject.name)));
 }
