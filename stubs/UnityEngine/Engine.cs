@@ -74,8 +74,7 @@ namespace UnityEngine
             SceneLoaded?.Invoke(scene);
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(g => g.live).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
 
         internal static void Wake(GameObject root)
         {
@@ -133,8 +132,7 @@ namespace UnityEngine
                 c.until = Time.time + (c.routine.Current is WaitForSeconds wait ? wait.seconds : 0);
         }
 
-        internal static List<Collider> Colliders() =>
-            objects.Where(g => g.live).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+        internal static List<Collider> Colliders() => Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
 
         /// <summary>
         /// Boxes that overlap touch: a trigger on either side sends OnTriggerEnter/Exit to both,
