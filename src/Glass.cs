@@ -66,6 +66,8 @@ public class Glass : MonoBehaviour
         {
             Destroy(gameObject, 0.5f);
             binSound.Play();
+            // Once is enough: the glass is already on its way out.
+            bin = false;
         }
     }
 

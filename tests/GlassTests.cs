@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -93,7 +94,13 @@ public class GlassTests : SceneTest
         var glass = BuyAndHold();
         CarryTo(10);
         Press("Select1");
+        Frames(0.02f);
+        var binSound = (AudioSource)typeof(Glass).GetField("binSound", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(glass);
+        Assert.True(binSound.isPlaying);
+        // The sound ends before the glass is gone, and is not started again.
+        binSound.Stop();
         Frames(0.6f);
+        Assert.False(binSound.isPlaying);
         Assert.False(glass);
     }
 
