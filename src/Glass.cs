@@ -194,10 +194,9 @@ public class Glass : MonoBehaviour
                     {
                         // Puts the glass half its scaled mesh height above the hit, minus 0.01, so
                         // it rests just on the surface.
-                        Vector3 pos = new Vector3(transform.position.x,
+                        transform.position = new Vector3(transform.position.x,
                             hit.point.y + GetComponentInChildren<MeshFilter>().mesh.bounds.size.y / 2 *
                             transform.localScale.y - 0.01f, transform.position.z);
-                        transform.position = pos;
                     }
                     else
                     {
@@ -208,8 +207,7 @@ public class Glass : MonoBehaviour
                         potion_full.SetActive(false);
                         potion_half.SetActive(false);
                         
-                        Vector3 pos = hit.point;
-                        transform.position = pos;
+                        transform.position = hit.point;
                         breakSound.Play();
                         // The 2 s delay leaves time for the spill particles and the break sound.
                         Destroy(gameObject, 2f);
