@@ -226,10 +226,10 @@ public class Glass : MonoBehaviour
         }
     }
 
-    void Transformator(Transform obj, Vector3 newPosition, string type)
+    void Transformator(Transform station, Vector3 newPosition, string type)
     {   
         transform.position = newPosition;
-        transform.parent = obj.transform;
+        transform.parent = station;
         // The collider stays off while the glass changes, so it can't be picked up or mixed then.
         GetComponent<Collider>().enabled = false;
         // Started by name so OnTriggerExit can stop it with StopCoroutine("TransformTimer").
